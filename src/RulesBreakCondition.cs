@@ -1,0 +1,9 @@
+/// <summary>
+/// Which rule the player broke; None until a rule sets it.
+/// </summary>
+public enum RulesBreakCondition
+{
+    None,
+    LightsTurnedOn,
+    GoneOutside
+}
