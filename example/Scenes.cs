@@ -115,7 +115,7 @@ public static class Scenes
         figure.tag = "MidnightMan";
         figure.transform.localScale = new Vector3(1, 2, 1);
         MidnightManAI ai = figure.AddComponent<MidnightManAI>();
-        ai.certainSpawnLocations = Points("MidnightManSpawn", 0, 0, 15, 8, 0, 12, -8, 0, 12);
+        ai.certainSpawnLocations = Points("MidnightManSpawn", 0, 0, 15, 8, 0, 12, -6, 0, 6.5f);
         ai.chaseMargin = 2;
         ai.minSpawnTime = 20;
         ai.maxSpawnTime = 40;

@@ -80,6 +80,8 @@ public class MidnightManController : MonoBehaviour
         // frame.
         moveDirection.y -= gravity * Time.deltaTime;
         temp.Move(moveDirection * Time.deltaTime);
+
+        ObstacleAvoidance();
     }
 
     void ObstacleAvoidance()

@@ -70,6 +70,23 @@ public class HouseTests
     }
 
     [Fact]
+    public void TheFigureLeavesAnObstacleAheadButNotThePlayer()
+    {
+        Play.Scene("House");
+        Play.Do("wait 1");
+        Scenes.figure.transform.position = new Vector3(0, 1, 5);
+        Scenes.figure.transform.LookAt(new Vector3(0, 1, 0));
+        Play.Do("goto 0 1 3", "wait 0.1");
+        Assert.Equal(5f, Scenes.figure.transform.position.z);
+
+        Play.Do("goto 10 1 0");
+        GameObject.Find("Piano_Scare").transform.position = new Vector3(0, 0.75f, 3.5f);
+        Play.Do("wait 0.1");
+        MidnightManAI ai = Scenes.figure.GetComponent<MidnightManAI>();
+        Assert.Contains(ai.certainSpawnLocations, spawn => Vector3.Distance(spawn.position + new Vector3(0, 1, 0), Scenes.figure.transform.position) < 0.01f);
+    }
+
+    [Fact]
     public void ImagesAppearNearThePlayerAndFadeAway()
     {
         Play.Scene("House");
