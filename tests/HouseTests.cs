@@ -101,8 +101,8 @@ public class HouseTests
         Play.Do("wait 4");
         Assert.True(child == null);
 
-        Play.Do("wait 2");
-        image = System.Array.Find(Play.Get<ImageAppearingFadingOut>("Player").curImages, i => i != null);
+        GameObject[] live = Play.Get<ImageAppearingFadingOut>("Player").curImages;
+        for (int tries = 0; tries < 100 && (image = System.Array.Find(live, i => i != null)) == null; tries++) Play.Do("wait 0.1");
         Vector3 at = image.transform.position;
         Game.Command(string.Format(System.Globalization.CultureInfo.InvariantCulture, "goto {0} 1 {1}", at.x, at.z - 1));
         Play.Do("wait 0.2");
