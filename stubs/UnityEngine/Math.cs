@@ -120,8 +120,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class Mathf

@@ -76,13 +76,8 @@ namespace UnityEngine
     public class MovieTexture : Texture
     {
         public AudioClip audioClip;
-        public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            isPlaying = true;
-            Engine.Write("movie " + name + " plays");
-        }
+        public void Play() { Engine.Write("movie " + name + " plays"); }
     }
 
     public class AudioClip : Object { }

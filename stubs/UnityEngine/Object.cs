@@ -31,12 +31,11 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = Copy(source, null);
+            GameObject copy = Copy((GameObject)original, null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.Write("made " + copy.name);
-            return original is GameObject ? copy : copy.GetComponent(original.GetType());
+            return copy;
         }
 
         static GameObject Copy(GameObject source, Transform parent)

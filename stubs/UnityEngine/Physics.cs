@@ -112,7 +112,7 @@ namespace UnityEngine
                 }
                 if (enter > exit || enter > nearest) continue;
                 nearest = enter;
-                hit = new RaycastHit { collider = c, distance = enter, point = ray.origin + ray.direction * enter };
+                hit.collider = c;
             }
             return hit.collider != null;
         }
