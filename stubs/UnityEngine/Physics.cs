@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
         public Vector3 center;
 
@@ -86,13 +85,11 @@ namespace UnityEngine
             return i < j ? (i, j) : (j, i);
         }
 
-        static List<Collider> Colliders() { return Engine.Live<Collider>().FindAll(c => c.enabled); }
-
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
         {
             hit = new RaycastHit();
             float nearest = distance;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in Engine.Live<Collider>())
             {
                 if (c.Contains(ray.origin)) continue;
                 float enter = 0, exit = nearest;
@@ -128,7 +125,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Engine.Live<Rigidbody>()) body.Fall();
 
-            List<Collider> all = Colliders();
+            List<Collider> all = Engine.Live<Collider>();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
