@@ -9,11 +9,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public Vector3 center;
 
         internal virtual Vector3 extent { get { return new Vector3(1, 1, 1); } }
-        internal Vector3 min { get { return transform.position + center - extent / 2; } }
-        internal Vector3 max { get { return transform.position + center + extent / 2; } }
+        internal Vector3 min { get { return transform.position - extent / 2; } }
+        internal Vector3 max { get { return transform.position + extent / 2; } }
 
         internal bool Contains(Vector3 p)
         {
@@ -29,7 +28,7 @@ namespace UnityEngine
         internal static bool Ground(Transform t)
         {
             Collider c = t.gameObject.collider;
-            float bottom = t.position.y - (c ? c.extent.y / 2 - c.center.y : 0);
+            float bottom = t.position.y - (c ? c.extent.y / 2 : 0);
             if (bottom > 0.001f) return false;
             t.position = new Vector3(t.position.x, t.position.y - bottom, t.position.z);
             return true;
