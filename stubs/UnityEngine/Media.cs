@@ -10,19 +10,26 @@ namespace UnityEngine
 
         public static Camera main { get { return Engine.Live<Camera>().Find(c => c.enabled && c.tag == "MainCamera"); } }
 
-        static float Tan(float degrees) { return (float)System.Math.Tan(degrees * System.Math.PI / 360); }
+        // Half the view's width and height at distance 1 ahead of the camera.
+        Vector3 halfView
+        {
+            get
+            {
+                float up = (float)System.Math.Tan(fieldOfView * System.Math.PI / 360);
+                return new Vector3(up * Screen.width / Screen.height, up, 1);
+            }
+        }
 
         public Ray ViewportPointToRay(Vector3 p)
         {
-            float up = Tan(fieldOfView), aspect = (float)Screen.width / Screen.height;
-            return new Ray(transform.position, transform.rotation * new Vector3((2 * p.x - 1) * up * aspect, (2 * p.y - 1) * up, 1));
+            Vector3 half = halfView;
+            return new Ray(transform.position, transform.rotation * new Vector3((2 * p.x - 1) * half.x, (2 * p.y - 1) * half.y, 1));
         }
 
         internal bool Sees(Vector3 point)
         {
-            Vector3 v = Quaternion.Inverse(transform.rotation) * (point - transform.position);
-            float up = Tan(fieldOfView), aspect = (float)Screen.width / Screen.height;
-            return v.z > 0.3f && v.z < 1000 && System.Math.Abs(v.x) <= v.z * up * aspect && System.Math.Abs(v.y) <= v.z * up;
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (point - transform.position), half = halfView;
+            return v.z > 0.3f && v.z < 1000 && System.Math.Abs(v.x) <= v.z * half.x && System.Math.Abs(v.y) <= v.z * half.y;
         }
     }
 
