@@ -17,9 +17,9 @@ public class ColliderEventController : MonoBehaviour
 
     void Awake()
     {
-        // Random.Range on ints excludes the max, so times falls in minTimes..maxTimes-1; the loop
-        // below only ends if at least that many entries start inactive.
-        times = Random.Range( minTimes, maxTimes );
+        // Random.Range on ints excludes the max, so times falls in minTimes..maxTimes-1, and no more
+        // than the entries that start inactive, so the loop below ends.
+        times = Mathf.Min( Random.Range( minTimes, maxTimes ), colliderEvent.FindAll(e => !e.active).Count );
 
         for (i = 0; i < times; i++)
         {

@@ -50,6 +50,15 @@ public class SceneTests
         Assert.True(Engine.written.FindAll(line => line.EndsWith("] " + events.times)).Count > events.times);
         Assert.Equal(events.times, events.colliderEvent.FindAll(e => e.active).Count);
         Assert.InRange(events.times, events.minTimes, events.maxTimes - 1);
+
+        // With three of the four already active, only the one left can be picked.
+        Play.Scene("House");
+        events = Play.Get<ColliderEventController>("ColliderEvents");
+        events.minTimes = events.maxTimes = 3;
+        for (int i = 1; i < 4; i++) events.colliderEvent[i].active = true;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Play.Do("wait 0.1")).Wait(5000));
+        Assert.Equal(1, events.times);
+        Assert.True(events.colliderEvent[0].active);
     }
 
     [Fact]

@@ -126,6 +126,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 
         public static float LerpAngle(float a, float b, float t)
