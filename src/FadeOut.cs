@@ -26,7 +26,7 @@ public class FadeOut : MonoBehaviour
 
         if (renderer.material.color.a <= destroyMargin)
         {
-            Destroy(gameObject);
+            Destroy(transform.root.gameObject);
         }
     }
 }

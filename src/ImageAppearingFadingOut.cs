@@ -199,7 +199,7 @@ public class ImageAppearingFadingOut : MonoBehaviour
         }
 
         // The prefab must have a child named childName with a FadeOut; that component destroys the
-        // object, and clearing the slot here frees it for a new image.
+        // whole image, and clearing the slot here frees it for a new image.
         curImages[index].transform.Find(childName).GetComponent<FadeOut>().fadeOut = true;
 
         curImages[index] = null;

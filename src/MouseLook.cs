@@ -24,13 +24,14 @@ public class MouseLook : MonoBehaviour
 	
 	/// <summary>
 	/// This is static, so every instance shares it. The MouseX instance writes y, the MouseY
-	/// instance writes x, and each Start overwrites it with its own angles.
+	/// instance writes x, and each Start sets only its own angle.
 	/// </summary>
 	static Vector3 targetEuler;
 	
 	void Start ()
 	{
-		targetEuler = transform.localEulerAngles;
+		if (axes == RotationAxes.MouseX) { targetEuler.y = transform.localEulerAngles.y; }
+		else { targetEuler.x = transform.localEulerAngles.x; }
 	}
 
     void Update()

@@ -76,8 +76,6 @@ public class PhoneRinging : MonoBehaviour
         RaycastHit hit;
         float distance = interactDist;
 
-        // A miss keeps lookingAtPhone as it was, so the prompt can linger after looking away into
-        // empty space.
         if (Physics.Raycast(ray, out hit, distance))
         {
             if (hit.collider.tag == phoneTag)
@@ -98,6 +96,10 @@ public class PhoneRinging : MonoBehaviour
             {
                 lookingAtPhone = false;
             }
+        }
+        else
+        {
+            lookingAtPhone = false;
         }
 
         // Breaking also stops the message if the player answered late in the window.

@@ -46,8 +46,9 @@ public class ShelfDownFall : MonoBehaviour
 			for (int i = 0; i < times; i++)
 			{
 				// This retries up to 10 times to avoid an index already taken, and on timeout it
-				// falls back to index 0.
+				// falls back to index 0, which is not listed again if already taken.
 				int r = GetRandomIndex (idx.ToArray (), 10);
+				if (idx.Contains (r)) { continue; }
 				GameObject obj = shelves [r];
 				al.Add (obj);
 				idx.Add (r);

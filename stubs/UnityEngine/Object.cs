@@ -189,6 +189,8 @@ namespace UnityEngine
             }
         }
 
+        public Transform root { get { return parent == null ? this : parent.root; } }
+
         public Vector3 position
         {
             get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
