@@ -110,10 +110,10 @@ public class FootstepsWhenStopMoving : MonoBehaviour
 
     bool GetChance(float chance)
     {
-        float ChanceToLive = Random.value;
+        float randValue = Random.value;
 
         // Random.value is 0 to 1, so chance 25 gives true when the roll is below 0.25.
-        if (ChanceToLive < chance / 100.0f)
+        if (randValue < chance / 100.0f)
         {
             return true;
         }

@@ -84,10 +84,10 @@ public class KnocksOutside : MonoBehaviour
 
     bool GetChance(float chance)
     {
-        float ChanceToLive = Random.value;
+        float randValue = Random.value;
 
         // chance 0.25f (25%) || Random.value = 0.13f
-        if (ChanceToLive < chance / 100.0f)
+        if (randValue < chance / 100.0f)
         {
             return true;
         }

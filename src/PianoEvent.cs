@@ -59,9 +59,9 @@ public class PianoEvent : MonoBehaviour
 
     bool GetChance(float chance)
     {
-        float ChanceToLive = Random.value;
+        float randValue = Random.value;
 
-        if (ChanceToLive < chance / 100.0f)
+        if (randValue < chance / 100.0f)
         {
             return true;
         }
