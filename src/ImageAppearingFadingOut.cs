@@ -94,9 +94,7 @@ public class ImageAppearingFadingOut : MonoBehaviour
         {
             if (canSpawn)
             {
-                bool chance = GetChance(Random.Range(minChance, maxChance));
-
-                if (chance)
+                if (GetChance(Random.Range(minChance, maxChance)))
                 {   
                     // The index is drawn from all spawn points, not only the near ones, so the
                     // image may appear at one farther than distance.

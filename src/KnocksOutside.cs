@@ -60,10 +60,8 @@ public class KnocksOutside : MonoBehaviour
 
     public void KnockOutside()
     {
-        bool _chance = GetChance(chance);
-
         // On a failed roll when and chance keep their old values, since only Knocks rerolls them.
-        if (!_chance)
+        if (!GetChance(chance))
         {
             return;
         }

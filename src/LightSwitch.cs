@@ -22,8 +22,6 @@ public class LightSwitch : MonoBehaviour
     {
         Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
         RaycastHit hit;
-        hit = new RaycastHit();
-        float distance = this.distance;
 
         // The ray comes from the screen centre of the main camera, so the switch is aimed at with
         // the crosshair.

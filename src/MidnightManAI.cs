@@ -144,8 +144,7 @@ public class MidnightManAI : MonoBehaviour
 
         GetComponent<MidnightManController>().LookAtPlayer();
 
-        GameObject temp = GameObject.FindGameObjectWithTag("Player");
-        Vector3 rpos = temp.transform.position;
+        Vector3 rpos = GameObject.FindGameObjectWithTag("Player").transform.position;
 
         rpos.y += GetComponent<MidnightManController>().halfScale;
         // The offset on each axis is between -maxDistance and maxDistance, drawn from two nested
@@ -166,8 +165,7 @@ public class MidnightManAI : MonoBehaviour
     {
         GetComponent<MidnightManController>().LookAtPlayer();
 
-        GameObject temp = GameObject.FindGameObjectWithTag("Player");
-        Vector3 rpos = temp.transform.position;
+        Vector3 rpos = GameObject.FindGameObjectWithTag("Player").transform.position;
 
         rpos.y += GetComponent<MidnightManController>().halfScale;
         rpos.x += Random.Range(Random.Range(minDistance * -1, maxDistance * -1), Random.Range(minDistance, maxDistance));

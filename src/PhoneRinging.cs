@@ -74,9 +74,8 @@ public class PhoneRinging : MonoBehaviour
 
         Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
         RaycastHit hit;
-        float distance = interactDist;
 
-        if (Physics.Raycast(ray, out hit, distance))
+        if (Physics.Raycast(ray, out hit, interactDist))
         {
             if (hit.collider.tag == phoneTag)
             {

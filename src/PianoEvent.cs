@@ -44,9 +44,7 @@ public class PianoEvent : MonoBehaviour
         // Scans every frame near the piano until the roll succeeds.
         if (Mathf.Abs(Vector3.Distance(player.transform.position, transform.position)) <= minDistance)
         {
-            bool chance = GetChance(Random.Range(minChance, maxChance));
-
-            if (chance)
+            if (GetChance(Random.Range(minChance, maxChance)))
             {
                 audio.PlayOneShot(theAudio);
 

@@ -49,8 +49,7 @@ public class ShelfDownFall : MonoBehaviour
 				// falls back to index 0, which is not listed again if already taken.
 				int r = GetRandomIndex (idx.ToArray (), 10);
 				if (idx.Contains (r)) { continue; }
-				GameObject obj = shelves [r];
-				al.Add (obj);
+				al.Add (shelves [r]);
 				idx.Add (r);
 			}
 			
@@ -74,9 +73,7 @@ public class ShelfDownFall : MonoBehaviour
 			// The shelf must be rendered by some camera and lie within minDist of this object.
 			if (notCoolingDown && allowedShelves[i].renderer.isVisible && Mathf.Abs (Vector3.Distance (transform.position, allowedShelves[i].transform.position)) <= minDist)
 			{
-				bool playerLooking = GetChance (Random.Range (minChance, maxChance));
-
-				if (playerLooking) 
+				if (GetChance (Random.Range (minChance, maxChance))) 
 				{
 					// Turning off kinematic hands the shelf to physics, so the downward force
 					// takes effect.
