@@ -17,12 +17,12 @@ public class FadeOut : MonoBehaviour
         // triggers anything.
         Destroy(collider);
 
-        Color temp = renderer.material.color;
-        temp.a = 0.0f;
+        Color transparent = renderer.material.color;
+        transparent.a = 0.0f;
 
         // Lerping toward zero alpha by a fraction each frame only nears zero, which is why
         // destroyMargin ends it.
-        renderer.material.color = Color.Lerp(renderer.material.color, temp, fadeSpeed * Time.deltaTime);
+        renderer.material.color = Color.Lerp(renderer.material.color, transparent, fadeSpeed * Time.deltaTime);
 
         if (renderer.material.color.a <= destroyMargin)
         {

@@ -88,9 +88,7 @@ public class ImageAppearingFadingOut : MonoBehaviour
 
         // Null means no spawn point lies within distance, and then nothing spawns and no cooldown
         // starts.
-        Transform[] temp = NearSpawnPoints();
-
-        if (temp != null)
+        if (NearSpawnPoints() != null)
         {
             if (canSpawn)
             {
@@ -98,25 +96,25 @@ public class ImageAppearingFadingOut : MonoBehaviour
                 {   
                     // The index is drawn from all spawn points, not only the near ones, so the
                     // image may appear at one farther than distance.
-                    int SpawnIndex = Random.Range(0, spawnPoints.Length);
+                    int spawnIndex = Random.Range(0, spawnPoints.Length);
 
-                    if (blockedSpawns[SpawnIndex] == null)
+                    if (blockedSpawns[spawnIndex] == null)
                     {
                         // This return skips the cooldown below, so a new roll happens the very
                         // next frame.
-                        if (curImages[SpawnIndex])
+                        if (curImages[spawnIndex])
                             return;
 
-                        GameObject go = (GameObject)Instantiate(pt, spawnPoints[SpawnIndex].position, spawnPoints[SpawnIndex].rotation);
-                        curImages[SpawnIndex] = go;
+                        GameObject go = (GameObject)Instantiate(pt, spawnPoints[spawnIndex].position, spawnPoints[spawnIndex].rotation);
+                        curImages[spawnIndex] = go;
 
                         go.transform.Find(childName).audio.clip = audioOnSpawn;
                         go.transform.Find(childName).audio.Play();
 
                         // The lifetime and the block run independently: the spot stays blocked for
                         // howLongCantSpawnAtTheSameLocationAgain even after its image fades.
-                        StartCoroutine(ImageLifetime(SpawnIndex));
-                        StartCoroutine(BlockSpawnPoint(SpawnIndex));
+                        StartCoroutine(ImageLifetime(spawnIndex));
+                        StartCoroutine(BlockSpawnPoint(spawnIndex));
                     }
                 }
 
@@ -164,19 +162,19 @@ public class ImageAppearingFadingOut : MonoBehaviour
 
     Transform[] NearSpawnPoints()
     {
-        List<Transform> temp = new List<Transform>();
+        List<Transform> near = new List<Transform>();
 
         for (int index = 0; index < spawnPoints.Length; index++)
         {
             if (Mathf.Abs(Vector3.Distance(transform.position, spawnPoints[index].position)) < distance)
             {
-                temp.Add(spawnPoints[index]);
+                near.Add(spawnPoints[index]);
             }
         }
 
-        if (temp.Count > 0)
+        if (near.Count > 0)
         {
-            return temp.ToArray();
+            return near.ToArray();
         }
 
         return null;

@@ -71,10 +71,10 @@ public class KnocksOutside : MonoBehaviour
 
     void Knocks()
     {
-        int temp = Random.Range(0, fixedKnockPositions.Length);
+        int index = Random.Range(0, fixedKnockPositions.Length);
 
         // Every fixed knock position needs its own AudioSource.
-        fixedKnockPositions[temp].audio.PlayOneShot(knockSounds[Random.Range(0, knockSounds.Length)]);
+        fixedKnockPositions[index].audio.PlayOneShot(knockSounds[Random.Range(0, knockSounds.Length)]);
         
         when = Random.Range(minWhen, maxWhen);
         chance = Random.Range(minChance, maxChance);

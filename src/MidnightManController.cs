@@ -25,7 +25,7 @@ public class MidnightManController : MonoBehaviour
     {
         // Accelerates toward speed when allowed to move and decelerates to zero otherwise, moving
         // along its facing with gravity.
-        CharacterController temp = GetComponent<CharacterController>();
+        CharacterController controller = GetComponent<CharacterController>();
 
         if (allowMove)
         {
@@ -59,7 +59,7 @@ public class MidnightManController : MonoBehaviour
             curSpeed = -speed;
         }
 
-        if (temp.isGrounded)
+        if (controller.isGrounded)
         {
             // Direction is set only while grounded, so airborne steps keep the last horizontal
             // motion.
@@ -79,7 +79,7 @@ public class MidnightManController : MonoBehaviour
         // Gravity adds up while airborne; when grounded it is reset by the new direction each
         // frame.
         moveDirection.y -= gravity * Time.deltaTime;
-        temp.Move(moveDirection * Time.deltaTime);
+        controller.Move(moveDirection * Time.deltaTime);
 
         ObstacleAvoidance();
     }

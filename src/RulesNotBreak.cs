@@ -24,9 +24,9 @@ public class RulesNotBreak : MonoBehaviour
         if (RitualComplete)
         {
             // Any enabled light after the ritual counts as a break.
-            foreach (GameObject temp in mainSwitch.GetComponent<LightSwitch>().lights)
+            foreach (GameObject lamp in mainSwitch.GetComponent<LightSwitch>().lights)
             {
-                if (temp.light.enabled)
+                if (lamp.light.enabled)
                 {
                     condition = RulesBreakCondition.LightsTurnedOn;
                     // Every frame with a light on starts another Lose coroutine during the
@@ -44,9 +44,9 @@ public class RulesNotBreak : MonoBehaviour
             return;
         }
 
-        foreach (Collider temp in outsideTriggers)
+        foreach (Collider trigger in outsideTriggers)
         {
-            if (other.GetInstanceID() == temp.GetInstanceID())
+            if (other.GetInstanceID() == trigger.GetInstanceID())
             {
                 // The timer is shared by every outside trigger and adds the frame's delta per
                 // call, so it measures time spent touching them.
@@ -70,9 +70,9 @@ public class RulesNotBreak : MonoBehaviour
             return;
         }
 
-        foreach (Collider temp in outsideTriggers)
+        foreach (Collider trigger in outsideTriggers)
         {
-            if (other.GetInstanceID() == temp.GetInstanceID())
+            if (other.GetInstanceID() == trigger.GetInstanceID())
             {
                 // Leaving any listed trigger clears the whole time spent outside.
                 trigCnt = 0;

@@ -69,14 +69,14 @@ public class Screamer : MonoBehaviour
 
 	public void Scream ()
 	{
-		bool b = GetChance (chance);
+		bool willScream = GetChance (chance);
 
 		// The next interval and chance are rerolled before the roll is checked, so a skipped
 		// scream still changes the timing.
 		when = Random.Range (minWhen, maxWhen);
 		chance = Random.Range (minChance, maxChance);
 
-		if (!b) { return; }
+		if (!willScream) { return; }
 
 		audio.PlayOneShot (sound);
 

@@ -40,7 +40,7 @@ public class ShelfDownFall : MonoBehaviour
 			// 2, which picks three shelves.
 			times = Random.Range (minTimes, maxTimes);
 
-			List<GameObject> al = new List<GameObject> ();
+			List<GameObject> allowed = new List<GameObject> ();
 			List<int> idx = new List<int> ();
 			
 			for (int i = 0; i < times; i++)
@@ -49,11 +49,11 @@ public class ShelfDownFall : MonoBehaviour
 				// falls back to index 0, which is not listed again if already taken.
 				int r = GetRandomIndex (idx.ToArray (), 10);
 				if (idx.Contains (r)) { continue; }
-				al.Add (shelves [r]);
+				allowed.Add (shelves [r]);
 				idx.Add (r);
 			}
 			
-			allowedShelves = al;
+			allowedShelves = allowed;
 		}
 		else 
 		{
